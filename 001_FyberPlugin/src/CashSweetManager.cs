@@ -1,0 +1,136 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections;
+using UnityEngine.UI;
+
+/// <summary>
+/// Checkout for a single sweet. The flow matches the cake checkout, but the image is sized from its
+/// sprite and the price goes to prices[2].
+/// </summary>
+public class CashSweetManager : MonoBehaviour {
+
+	public Image[] tableItem, cake, cake2;
+	public Text barTxt1, barTxt2, rateDisp;
+	public Camera cam;
+	public GameObject scanner,nextBtn, tItem, basketItem, printer, barCode1, barCode2;
+	public AudioSource revSnd, scanSnd;
+	public GameObject[] chars, ar;
+	public int ar1A, ar1,ar2;
+	public ParticleSystem spark;
+	private bool scanned, scan2;
+	private int Count;
+	private Vector3 pos;
+	private float total;
+
+	// Use this for initialization
+	void Start () {
+		for (int i = 0; i < 1; i++) {
+			cake [i].sprite = tempVariable.sweetSp [i];
+			cake2 [i].sprite = tempVariable.sweetSp [i];
+			float x, y;
+			// The image size is the sprite's world bounds times 80, so a 1.5 by 2 unit sprite
+			// becomes 120 by 160.
+			x = tempVariable.sweetSp [i].bounds.size.x * 80;
+			y = tempVariable.sweetSp [i].bounds.size.y * 80;
+			cake [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (x,y);
+			cake2 [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (x,y);
+		}
+		scan2 = false;
+		StartCoroutine (showNextItem (1f));
+	}
+
+	IEnumerator showNextItem(float time)
+	{
+		yield return new WaitForSeconds(time);
+		// Count is 0 until the one sweet is dropped. At 1 the printer and receipt barcode appear.
+		if (Count != 1) {
+			scanned = false;
+			scan2 = false;
+			tableItem [Count].gameObject.SetActive (true);
+		}
+		else {
+			if (ar2 == 0) {
+				ar2 = 1;
+				ar [2].SetActive (true);
+			}
+			print ("Finsihed");
+			tempVariable.moneyMode = "Sweet";
+			printer.SetActive (true);
+			barCode1.SetActive (true);
+		}
+	}
+
+	public void bDragItem2(){
+		pos = printer.transform.position;
+		ar [2].SetActive (false);
+	}
+
+	public void dragItem2(){
+		printer.transform.position = cam.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 100));
+	}
+
+	public void dropItem2(){
+		float dis = Vector3.Distance (printer.transform.position,basketItem.transform.position );
+		if (dis < 30){
+			barCode2.SetActive (true);
+			printer.SetActive (false);
+			nextBtn.SetActive (true);
+		}
+		printer.transform.position = pos;
+	}
+
+	public void bDragItem(){
+		pos = tItem.transform.position;
+		scanner.SetActive (true);
+		ar [1].SetActive (false);
+		ar [0].SetActive (false);
+	}
+
+	public void dragItem(){
+		tItem.transform.position = cam.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 100));
+		float dis = Vector3.Distance (tItem.transform.position,scanner.transform.position );
+		// scan2 makes the price roll only once per item while the drag continues.
+		if (dis < 10 && !scan2) {
+			scan2 = true;
+			scanned = true;
+			// The integer overload gives 50 to 99.
+			total = Random.Range (50, 100);
+			total = Mathf.Round (total);
+			rateDisp.text = total.ToString () + ".00";
+			barTxt1.text = total.ToString () + ".00";
+			barTxt2.text = total.ToString () + ".00";
+			tempVariable.prices [2] = (int)total;
+			scanSnd.Play ();
+			if (ar1 == 0) {
+				ar1 = 1;
+				ar [1].SetActive (true);
+			}
+		}
+	}
+
+	public void dropItem(){
+		float dis = Vector3.Distance (tItem.transform.position,basketItem.transform.position );
+		// An unscanned or misplaced drop returns the sweet to its start position.
+		if (scanned) {
+			if (dis < 30) {
+				basketItem.gameObject.SetActive (true);
+				tItem.transform.position = pos;
+				tItem.gameObject.SetActive (false);
+				Count++;
+				StartCoroutine (showNextItem (0.5f));
+				scanner.SetActive (false);
+				revSnd.Play ();
+				spark.Emit (30);
+				scanner.SetActive (false);
+				tItem.transform.position = pos;
+				ar [1].SetActive (false);
+			} else {
+				tItem.transform.position = pos;
+				scanner.SetActive (false);
+			}
+		} else {
+			tItem.transform.position = pos;
+			scanner.SetActive (false);
+		}
+	}
+}
