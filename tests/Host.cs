@@ -21,6 +21,23 @@ public abstract class Scene
     }
 
     /// <summary>
+    /// The menu scene, started.
+    /// </summary>
+    protected static MenuManager Menu()
+    {
+        MenuManager menu = C<MenuManager>();
+        menu.lock1 = Obj();
+        menu.panel1 = Obj(name: "Panel1");
+        menu.panel2 = Obj(name: "Panel2");
+        menu.panel3 = Obj(name: "Panel3");
+        menu.panel2.SetActive(false);
+        menu.panel3.SetActive(false);
+        menu.levelPlyBtn = Obj();
+        Run(menu);
+        return menu;
+    }
+
+    /// <summary>
     /// A UI object (Image, CanvasGroup) at (x, y), under parent when one is given.
     /// </summary>
     protected static GameObject Obj(float x = 0, float y = 0, GameObject parent = null, string name = "o")

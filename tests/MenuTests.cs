@@ -4,20 +4,6 @@ using Xunit;
 
 public class MenuTests : Scene
 {
-    static MenuManager Menu()
-    {
-        MenuManager menu = C<MenuManager>();
-        menu.lock1 = Obj();
-        menu.panel1 = Obj(name: "Panel1");
-        menu.panel2 = Obj(name: "Panel2");
-        menu.panel3 = Obj(name: "Panel3");
-        menu.panel2.SetActive(false);
-        menu.panel3.SetActive(false);
-        menu.levelPlyBtn = Obj();
-        Run(menu);
-        return menu;
-    }
-
     [Fact]
     public void FreshStartSeedsTheUnlockStringsAndLocksTheLevelMode()
     {
@@ -28,6 +14,7 @@ public class MenuTests : Scene
         Assert.Equal("00000000", menu.CakeLock1);
         Assert.Equal("00000000", menu.CakeLock2);
         Assert.Equal("1100000000", menu.SetLock);
+        Assert.Equal("000000", PlayerPrefs.GetString("Veg"));
         Assert.True(Shown(menu.lock1));
         Assert.False(menu.levelPlyBtn.GetComponent<CanvasGroup>().interactable);
         Assert.False(menu.levelPlyBtn.GetComponent<CanvasGroup>().blocksRaycasts);

@@ -39,6 +39,11 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetString("Set", "0000000000");
         }
 
+        if (PlayerPrefs.GetString("Veg") == string.Empty)
+        {
+            PlayerPrefs.SetString("Veg", "000000");
+        }
+
         DressLock = PlayerPrefs.GetString("GirlDress");
         CakeLock1 = PlayerPrefs.GetString("Cake1");
         CakeLock2 = PlayerPrefs.GetString("Cake2");

@@ -489,6 +489,8 @@ public class RandItemManager : MonoBehaviour
             panelProps[i].GetComponent<Image>().sprite = vegSprs[curVegList[i]];
             panelProps[i].GetComponent<ItemManager>().myID = curVegList[i];
             tempVariable.vegNo[i] = curVegList[i];
+            tempVariable.vegSp[i] = vegSprs[curVegList[i]];
+            tempVariable.vegWeight[i] = (UnityEngine.Random.Range(10, 100) / 10f).ToString("0.0");
         }
 
         print("hi");
