@@ -16,7 +16,7 @@ public class DressupTests : Scene
         d = C<DressupManager>();
         d.gameMode = gameMode;
         d.levelMode = levelMode;
-        d.myCamera = GameObject.Find("Camera 2").GetComponent<Camera>();
+        d.myCamera = Cam();
         d.hitAmnt = 30;
         d.curChilLength = 2;
         d.finalCheckAry = new int[5];
@@ -50,8 +50,7 @@ public class DressupTests : Scene
         GameObject[] popups = Objs(2, active: false);
         d.adPop1 = popups[0];
         d.adPop2 = popups[1];
-        d.doneBtn = Obj();
-        d.doneBtn.SetActive(false);
+        d.doneBtn = Hidden();
         d.ad = Obj();
         d.panel2G1 = Obj();
         d.panel2G2 = Obj();

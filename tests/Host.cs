@@ -17,7 +17,8 @@ public abstract class Scene
         }
         PlayerPrefs.SetInt("lock", 0);
         tempVariable.GameMode = "";
-        Cam();
+        // At z = -100 the camera puts the pointer on the plane z = 0.
+        C<Camera>("Camera 2").transform.position = new Vector3(0, 0, -100);
     }
 
     /// <summary>
@@ -50,12 +51,19 @@ public abstract class Scene
         return obj;
     }
 
+    protected static GameObject Hidden()
+    {
+        GameObject obj = Obj();
+        obj.SetActive(false);
+        return obj;
+    }
+
     protected static GameObject[] Objs(int n, GameObject parent = null, bool active = true)
     {
         return Enumerable.Range(0, n).Select(i => { GameObject o = Obj(i * 1000, 5000, parent, i.ToString()); o.SetActive(active); return o; }).ToArray();
     }
 
-    protected static Image[] Imgs(int n) => Objs(n).Select(o => o.GetComponent<Image>()).ToArray();
+    protected static Image[] Imgs(int n, bool active = true) => Objs(n, active: active).Select(o => o.GetComponent<Image>()).ToArray();
 
     protected static Text[] Texts(int n) => Enumerable.Range(0, n).Select(i => C<Text>()).ToArray();
 
@@ -75,14 +83,9 @@ public abstract class Scene
     protected static Sprite[] Sprs(int n) => Enumerable.Range(0, n).Select(i => Spr("s" + i, 1 + i / 10f, 2)).ToArray();
 
     /// <summary>
-    /// The scene's camera, found by its name; at z = -100 the pointer lands on the plane z = 0.
+    /// The scene's camera, found by its name.
     /// </summary>
-    protected static Camera Cam()
-    {
-        Camera cam = C<Camera>("Camera 2");
-        cam.transform.position = new Vector3(0, 0, -100);
-        return cam;
-    }
+    protected static Camera Cam() => GameObject.Find("Camera 2").GetComponent<Camera>();
 
     /// <summary>
     /// The engine's start of each object: OnEnable, then Start.

@@ -8,14 +8,13 @@ public class VegTests : Scene
     static RandItemManager Shop()
     {
         RandItemManager r = C<RandItemManager>();
-        r.myCamera = GameObject.Find("Camera 2").GetComponent<Camera>();
+        r.myCamera = Cam();
         r.dragObj = Obj();
         r.basket = Obj(0, -300);
         r.rack1 = Obj();
         r.rack2 = Obj(0, 100);
         r.bg = Obj();
-        r.nextBtn = Obj();
-        r.nextBtn.SetActive(false);
+        r.nextBtn = Hidden();
         r.panel1 = Obj();
         r.btn1 = Obj();
         r.btn2 = Obj();
@@ -30,8 +29,7 @@ public class VegTests : Scene
         r.panelProps = Objs(6);
         foreach (GameObject prop in r.panelProps)
         {
-            prop.AddComponent<ItemManager>().myPart = Obj();
-            prop.GetComponent<ItemManager>().myPart.SetActive(false);
+            prop.AddComponent<ItemManager>().myPart = Hidden();
         }
         r.basketProps = Objs(6, active: false);
         r.btns = Objs(24);
@@ -142,19 +140,14 @@ public class VegTests : Scene
         tempVariable.vegWeight = new[] { "1.5", "2.2", "1", "1", "1", "1" };
         tempVariable.vegCharNo = 2;
         CashVegManager c = C<CashVegManager>();
-        c.basketItem = Imgs(6);
-        c.tableItem = Imgs(6);
-        foreach (Image i in c.basketItem.Concat(c.tableItem))
-        {
-            i.gameObject.SetActive(false);
-        }
+        c.basketItem = Imgs(6, false);
+        c.tableItem = Imgs(6, false);
         c.barcode1 = Texts(6);
         c.barcode2 = Texts(6);
         c.rateDisp = C<Text>();
-        c.cam = GameObject.Find("Camera 2").GetComponent<Camera>();
+        c.cam = Cam();
         c.scanner = Obj(0, 300);
-        c.nextBtn = Obj();
-        c.nextBtn.SetActive(false);
+        c.nextBtn = Hidden();
         c.revSnd = C<AudioSource>();
         c.scanSnd = C<AudioSource>();
         c.chars = Objs(4, active: false);
@@ -202,22 +195,16 @@ public class VegTests : Scene
         tempVariable.vegWeight = new[] { "1.5", "2.2", "1.0", "1.0", "1.0", "1.0" };
         checkoutVeg b = C<checkoutVeg>();
         b.tableItem = Imgs(6);
-        b.bagItem = Imgs(6);
-        foreach (Image i in b.bagItem)
-        {
-            i.gameObject.SetActive(false);
-        }
+        b.bagItem = Imgs(6, false);
         b.barcode1 = Texts(6);
         b.chars = Objs(4, active: false);
-        b.nextBtn = Obj();
-        b.ad = Obj();
-        b.nextBtn.SetActive(false);
-        b.ad.SetActive(false);
+        b.nextBtn = Hidden();
+        b.ad = Hidden();
         b.spark = C<ParticleSystem>();
         b.flower1 = C<ParticleSystem>();
         b.flower2 = C<ParticleSystem>();
         b.bag = Obj(0, -300);
-        b.cam = GameObject.Find("Camera 2").GetComponent<Camera>();
+        b.cam = Cam();
         b.revSnd = C<AudioSource>();
         Run(b);
         Assert.Equal("2.2", b.barcode1[1].text);
