@@ -15,6 +15,7 @@ public class MenuTests : Scene
         Assert.Equal("00000000", menu.CakeLock2);
         Assert.Equal("1100000000", menu.SetLock);
         Assert.Equal("000000", PlayerPrefs.GetString("Veg"));
+        Assert.Equal("000000", PlayerPrefs.GetString("Cleaning"));
         Assert.True(Shown(menu.lock1));
         Assert.False(menu.levelPlyBtn.GetComponent<CanvasGroup>().interactable);
         Assert.False(menu.levelPlyBtn.GetComponent<CanvasGroup>().blocksRaycasts);

@@ -62,6 +62,7 @@ public class CleaningManager : MonoBehaviour {
 		charPos3 = charPos3Obj.transform.position;
 		player = 0;
 		charEnter ();
+		checkRewardItems ();
 	}
 
 	void OnEnable(){

@@ -44,6 +44,11 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetString("Veg", "000000");
         }
 
+        if (PlayerPrefs.GetString("Cleaning") == string.Empty)
+        {
+            PlayerPrefs.SetString("Cleaning", "000000");
+        }
+
         DressLock = PlayerPrefs.GetString("GirlDress");
         CakeLock1 = PlayerPrefs.GetString("Cake1");
         CakeLock2 = PlayerPrefs.GetString("Cake2");
