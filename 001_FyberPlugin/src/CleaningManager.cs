@@ -265,9 +265,9 @@ public class CleaningManager : MonoBehaviour {
 					arr3.RemoveAt(i);
 					tick [i].SetActive (true);
 					tick.RemoveAt(i);
-					// Sizes are stored by pick order (count).
-					tempVariable.cleanSize [count] = dummy.GetComponent<RectTransform> ().sizeDelta.x;
-					tempVariable.cleanSize2 [count] = dummy.GetComponent<RectTransform> ().sizeDelta.y;
+					// Sizes are stored at the item's place in cleanNo, beside its sprite and price.
+					tempVariable.cleanSize [System.Array.IndexOf (tempVariable.cleanNo, itemNo)] = dummy.GetComponent<RectTransform> ().sizeDelta.x;
+					tempVariable.cleanSize2 [System.Array.IndexOf (tempVariable.cleanNo, itemNo)] = dummy.GetComponent<RectTransform> ().sizeDelta.y;
 					Spark.transform.position = dummy.transform.position;
 					Spark.Emit (30);
 					basketItem [count].SetActive (true);
