@@ -51,9 +51,9 @@ public abstract class Scene
         return obj;
     }
 
-    protected static GameObject Hidden()
+    protected static GameObject Hidden(float x = 0, float y = 0)
     {
-        GameObject obj = Obj();
+        GameObject obj = Obj(x, y);
         obj.SetActive(false);
         return obj;
     }
