@@ -351,7 +351,7 @@ public class CleanupManager : MonoBehaviour
         }
         else
         {
-            obj.transform.position = itemMngr.myStartPos;
+            obj.transform.localPosition = itemMngr.myStartPos;
         }
     }
 
