@@ -266,8 +266,9 @@ public class CleaningManager : MonoBehaviour {
 					tick [i].SetActive (true);
 					tick.RemoveAt(i);
 					// Sizes are stored at the item's place in cleanNo, beside its sprite and price.
-					tempVariable.cleanSize [System.Array.IndexOf (tempVariable.cleanNo, itemNo)] = dummy.GetComponent<RectTransform> ().sizeDelta.x;
-					tempVariable.cleanSize2 [System.Array.IndexOf (tempVariable.cleanNo, itemNo)] = dummy.GetComponent<RectTransform> ().sizeDelta.y;
+					int picked = System.Array.IndexOf (tempVariable.cleanNo, itemNo);
+					tempVariable.cleanSize [picked] = dummy.GetComponent<RectTransform> ().sizeDelta.x;
+					tempVariable.cleanSize2 [picked] = dummy.GetComponent<RectTransform> ().sizeDelta.y;
 					Spark.transform.position = dummy.transform.position;
 					Spark.Emit (30);
 					basketItem [count].SetActive (true);
