@@ -166,21 +166,7 @@ public class CleaningTests : Scene
         CashCleanManager c = C<CashCleanManager>();
         c.basketItem = Imgs(6, false);
         c.tableItem = Imgs(6, false);
-        c.rateDisp = C<Text>();
-        c.barTxt1 = C<Text>();
-        c.barTxt2 = C<Text>();
-        c.cam = Cam();
-        c.scanner = Obj(0, 300);
-        c.nextBtn = Hidden();
-        c.printer = Hidden();
-        c.barCode1 = Hidden();
-        c.barCode2 = Hidden();
-        c.revSnd = C<AudioSource>();
-        c.scanSnd = C<AudioSource>();
-        c.chars = Objs(4, active: false);
-        c.ar = Objs(3, active: false);
-        c.spark = C<ParticleSystem>();
-        Run(c);
+        StartCounter(c);
         Assert.True(Shown(c.chars[tempVariable.cleanCharNo]));
         for (int i = 0; i < 6; i++)
         {

@@ -16,22 +16,8 @@ public class CounterTests : Scene
         c.tItem.transform.position = new Vector3(0, -700, 0);
         c.cake = Imgs(4);
         c.cake2 = Imgs(4);
-        c.barTxt1 = C<Text>();
-        c.barTxt2 = C<Text>();
-        c.rateDisp = C<Text>();
-        c.cam = Cam();
-        c.scanner = Hidden(0, 300);
-        c.nextBtn = Hidden();
         c.basketItem = Hidden(0, -300);
-        c.printer = Hidden(0, 800);
-        c.barCode1 = Hidden();
-        c.barCode2 = Hidden();
-        c.revSnd = C<AudioSource>();
-        c.scanSnd = C<AudioSource>();
-        c.chars = Objs(4, active: false);
-        c.ar = Objs(3, active: false);
-        c.spark = C<ParticleSystem>();
-        Run((GameObject)c.gameObject);
+        StartCounter(c);
         return c;
     }
 

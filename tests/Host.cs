@@ -102,6 +102,29 @@ public abstract class Scene
     protected static void Run(params Component[] scripts) => Run(scripts.Select(s => s.gameObject).ToArray());
 
     /// <summary>
+    /// Wires the parts that the cake's, the sweet's and the cleaning goods' cash counters share (the
+    /// texts, the scanner at (0, 300), the printer at (0, 800) and the receipt), then starts it.
+    /// </summary>
+    protected static void StartCounter(dynamic c)
+    {
+        c.barTxt1 = C<Text>();
+        c.barTxt2 = C<Text>();
+        c.rateDisp = C<Text>();
+        c.cam = Cam();
+        c.scanner = Hidden(0, 300);
+        c.nextBtn = Hidden();
+        c.printer = Hidden(0, 800);
+        c.barCode1 = Hidden();
+        c.barCode2 = Hidden();
+        c.revSnd = C<AudioSource>();
+        c.scanSnd = C<AudioSource>();
+        c.chars = Objs(4, active: false);
+        c.ar = Objs(3, active: false);
+        c.spark = C<ParticleSystem>();
+        Run((GameObject)c.gameObject);
+    }
+
+    /// <summary>
     /// The pointer over obj, or off from it by (dx, dy).
     /// </summary>
     protected static void Point(GameObject obj, float dx = 0, float dy = 0)
