@@ -89,6 +89,7 @@ public class CleaningTests : Scene
         Assert.Equal(new Vector3(0, -600, 0), s.dummy.transform.position);
         Pick(s, asked[1], 19);
         Assert.True(Shown(s.basketItem[0]) && Shown(s.tick2[1]) && !Shown(s.tick2[0]));
+        Assert.Equal(s.basket.transform.position, s.Spark.transform.position);
         Assert.False(Shown(s.dragItem4[asked[1]]));
         Assert.Same(s.itemSp[asked[1]], s.basketItem[0].GetComponent<Image>().sprite);
         Assert.False(Shown(s.nextBtn));
@@ -136,6 +137,37 @@ public class CleaningTests : Scene
     }
 
     [Fact]
+    public void CustomerWhoComesInWhenTheTrayIsDoneNeedsAllSixOfTheirOwnGoods()
+    {
+        Menu();
+        CleaningManager s = Shop();
+        int[] former = s.arr3.ToArray();
+        Pick(s, former[0]);
+        Pick(s, former[1]);
+        for (int place = 3; place < 10; place++)
+        {
+            s.bDragItem(Obj(name: place.ToString()));
+            Point(s.standItem[place]);
+            s.dragItem();
+            s.dropItem();
+        }
+        int[] asked = s.arr3.ToArray();
+        Assert.Equal(6, asked.Length);
+        Assert.DoesNotContain(s.tick2, Shown);
+        foreach (int old in former.Except(asked))
+        {
+            Pick(s, old);
+        }
+        Assert.DoesNotContain(s.basketItem, Shown);
+        foreach (int item in asked)
+        {
+            Assert.False(Shown(s.nextBtn));
+            Pick(s, item);
+        }
+        Assert.True(Shown(s.nextBtn) && s.basketItem.All(Shown));
+    }
+
+    [Fact]
     public void RewardedVideoUnlocksAGoodAndTheNextStartKeepsIt()
     {
         Menu();
@@ -145,12 +177,20 @@ public class CleaningTests : Scene
         Assert.True(Open(s.dragItem4[3]));
         Assert.True(s.rewardBtn.All(Shown));
 
+        int videos = 0;
+        HeyzapHandler.Instance.OnRewardedVideoAdResultComplete += tag => videos++;
         s.rewardAdClick(1);
         Assert.True(Shown(s.adPop1));
         s.closeAndPlayAd();
+        Assert.Equal(1, videos);
         Assert.False(Shown(s.adPop1) || Shown(s.rewardBtn[1]));
         Assert.True(Open(s.dragItem4[13]));
         Assert.Equal("010000", PlayerPrefs.GetString("Cleaning"));
+
+        s.gameObject.SendMessage("OnDisable");
+        s.rewardAdClick(2);
+        Assert.True(Shown(s.adPop2) && !Shown(s.adPop1));
+        Assert.False(Open(s.dragItem4[17]));
 
         s = Shop();
         Assert.True(Open(s.dragItem4[13]) && !Shown(s.rewardBtn[1]));

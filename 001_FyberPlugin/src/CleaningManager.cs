@@ -67,10 +67,20 @@ public class CleaningManager : MonoBehaviour {
 
 	void OnEnable(){
 		print ("Enabled");
+		HeyzapHandler.Instance.PreloadRewardedVideoAd ();
+		HeyzapHandler.Instance.OnRewardedVideoAdResultComplete += onVideoComplete;
+		HeyzapHandler.Instance.OnRewardedVideoAdFetchFailed += adFecthFailed;
+		HeyzapHandler.Instance.OnRewardedVideoAdResultIncomplete += adInComplete;
+		HeyzapHandler.Instance.OnRewardedVideoAdAvailable += videoAvailable;
 	}
 
 	void OnDisable(){
 		print ("Disabled");
+		HeyzapHandler.Instance.OnRewardedVideoAdResultComplete -= onVideoComplete;
+		HeyzapHandler.Instance.OnRewardedVideoAdFetchFailed -= adFecthFailed;
+		HeyzapHandler.Instance.OnRewardedVideoAdResultIncomplete -= adInComplete;
+		HeyzapHandler.Instance.OnRewardedVideoAdAvailable -= videoAvailable;
+		isAvailable = false;
 	}
 
 	private void videoAvailable(string tag){
@@ -114,7 +124,7 @@ public class CleaningManager : MonoBehaviour {
 
 	public void closeAndPlayAd(){
 		adPop1.SetActive (false);
-		onVideoComplete ("Hi");
+		HeyzapHandler.Instance.ShowRewardedVideoAds ();
 	}
 
 	private void adFecthFailed(string tag){
@@ -221,11 +231,15 @@ public class CleaningManager : MonoBehaviour {
 		// arr1 is refilled from the first 12 entries of arr4, so only items 0 to 11 can be
 		// requested.
 		arr1.Clear ();
+		arr3.Clear ();
+		tick.Clear ();
 		for (int i = 0; i < 12; i++) {
 			arr1.Insert (i, arr4 [i]);
 			dragItem4 [i].SetActive (true);
 		}
 		for (int i = 0; i < 6; i++) {
+			tick2 [i].SetActive (false);
+			tick.Insert (i, tick2 [i]);
 			// Drawing without replacement gives six distinct items out of twelve.
 			int n = Random.Range (0, arr1.Count);
 			arr3.Insert (i, arr1 [n]);
@@ -269,7 +283,7 @@ public class CleaningManager : MonoBehaviour {
 					int picked = System.Array.IndexOf (tempVariable.cleanNo, itemNo);
 					tempVariable.cleanSize [picked] = dummy.GetComponent<RectTransform> ().sizeDelta.x;
 					tempVariable.cleanSize2 [picked] = dummy.GetComponent<RectTransform> ().sizeDelta.y;
-					Spark.transform.position = dummy.transform.position;
+					Spark.transform.position = basket.transform.position;
 					Spark.Emit (30);
 					basketItem [count].SetActive (true);
 					dragItem4 [itemNo].SetActive (false);
