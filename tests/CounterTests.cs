@@ -35,6 +35,7 @@ public class CounterTests : Scene
         tempVariable.cakeSp = Sprs(4);
         tempVariable.sweetSp = Sprs(6);
         tempVariable.cakeCharNo = 1;
+        tempVariable.sweetCharNo = 2;
         dynamic c = Counter(mode == "Cake" ? new GameObject("Cake").AddComponent<CashCakeManager>() : new GameObject("Sweet").AddComponent<CashSweetManager>());
         Image[] cake = c.cake;
         if (mode == "Cake")
@@ -46,6 +47,7 @@ public class CounterTests : Scene
         {
             Assert.Same(tempVariable.sweetSp[0], cake[0].sprite);
             Assert.Equal(new Vector2(80, 160), cake[0].GetComponent<RectTransform>().sizeDelta);
+            Assert.True(Shown(c.chars[2]));
         }
         Assert.True(Shown(c.tItem));
 

@@ -35,6 +35,7 @@ public class CashSweetManager : MonoBehaviour {
 			cake [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (x,y);
 			cake2 [i].GetComponent<RectTransform> ().sizeDelta = new Vector2 (x,y);
 		}
+		chars [tempVariable.sweetCharNo].SetActive (true);
 		scan2 = false;
 		StartCoroutine (showNextItem (1f));
 	}
