@@ -41,14 +41,13 @@ public class CounterTests : Scene
         if (mode == "Cake")
         {
             Assert.Equal(tempVariable.cakeSp, cake.Select(i => i.sprite));
-            Assert.True(Shown(c.chars[1]));
         }
         else
         {
             Assert.Same(tempVariable.sweetSp[0], cake[0].sprite);
             Assert.Equal(new Vector2(80, 160), cake[0].GetComponent<RectTransform>().sizeDelta);
-            Assert.True(Shown(c.chars[2]));
         }
+        Assert.True(Shown(c.chars[mode == "Cake" ? 1 : 2]));
         Assert.True(Shown(c.tItem));
 
         c.bDragItem();
