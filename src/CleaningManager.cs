@@ -146,14 +146,14 @@ public class CleaningManager : MonoBehaviour {
 		// Rebuilds the flag string so the slot stays unlocked. Rewarding slot 0 turns "000111"
 		// into "100111".
 		levelsComplete [curRewardId] = "1";
-		string sdf = string.Empty;
+		string sendVal = string.Empty;
 		for (int i = 0; i < levelsComplete.Length; i++) {
-			sdf = sdf + levelsComplete [i];
+			sendVal = sendVal + levelsComplete [i];
 		}
-		PlayerPrefs.SetString ("Cleaning", sdf);
+		PlayerPrefs.SetString ("Cleaning", sendVal);
 		OnDisable ();
 		OnEnable ();
-		print ("Ad Status: Completed + Rewared"+sdf);
+		print ("Ad Status: Completed + Rewared"+sendVal);
 		rewardPart.Play ();
 
 	}
@@ -210,11 +210,11 @@ public class CleaningManager : MonoBehaviour {
 			basketItem [i].SetActive (false);
 		}
 		// The chosen character is removed so none repeats. chars must not be empty when this runs.
-		int ns = Random.Range (0, chars.Count);
-		chars [ns].SetActive (true);
-		tempVariable.cleanCharNo = int.Parse(chars [ns].name);
-		curChar = chars [ns];
-		chars.RemoveAt (ns);
+		int charIndex = Random.Range (0, chars.Count);
+		chars [charIndex].SetActive (true);
+		tempVariable.cleanCharNo = int.Parse(chars [charIndex].name);
+		curChar = chars [charIndex];
+		chars.RemoveAt (charIndex);
 		guestChar.transform.position = charPos1;
 		// The guest walks from charPos1 to charPos2 over 2 seconds. The items are set after 1
 		// second.

@@ -264,13 +264,13 @@ public class CleanupManager : MonoBehaviour
     {
         popups[n].SetActive(true);
         progressBarObj.GetComponent<Image>().sprite = progressBarObjSprs[n];
-        Sprite dustSpr = progressBarObj.GetComponent<Image>().sprite;
-        float xx, yy;
+        Sprite sp = progressBarObj.GetComponent<Image>().sprite;
+        float wdt, hgt;
         // Sprite bounds are in world units, so 100 turns them into UI size. Example: a 2.56 by
         // 1.28 sprite gets a 256 by 128 box.
-        xx = dustSpr.bounds.size.x * 100f;
-        yy = dustSpr.bounds.size.y * 100f;
-        progressBarObj.GetComponent<RectTransform>().sizeDelta = new Vector2 (xx, yy);
+        wdt = sp.bounds.size.x * 100f;
+        hgt = sp.bounds.size.y * 100f;
+        progressBarObj.GetComponent<RectTransform>().sizeDelta = new Vector2 (wdt, hgt);
         progressBar.SetActive(true);
         ShowThisFromThisArray(n, objs);
     }

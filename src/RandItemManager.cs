@@ -148,14 +148,14 @@ public class RandItemManager : MonoBehaviour
 
         }
         //while Starting      
-        string tempChar = PlayerPrefs.GetString("Veg");
+        string lvString = PlayerPrefs.GetString("Veg");
 
-        print("Starting" + tempChar);
+        print("Starting" + lvString);
         // Expects the saved "Veg" string to have at least six characters. A shorter value makes
         // the index throw.
         for (int i = 0; i < levelsComplete.Length; i++)
         {
-            levelsComplete[i] = tempChar[i].ToString();
+            levelsComplete[i] = lvString[i].ToString();
         }
 
         for (int i = 0; i < levelsComplete.Length; i++)
@@ -322,7 +322,7 @@ public class RandItemManager : MonoBehaviour
         // No more drops are accepted once every basket slot is filled.
         if(vegCount < panelProps.Length)
         {
-            int tempIns = 0;
+            int index = 0;
             bool correctItem = false;
             
             
@@ -333,14 +333,14 @@ public class RandItemManager : MonoBehaviour
                 if(curVegID == curVegList[i])
                 {
                     correctItem = true;
-                    tempIns = i;
+                    index = i;
                 }
             }
 
             if (dist < 30 && correctItem)
             {
                 
-                curVegList.RemoveAt(tempIns);
+                curVegList.RemoveAt(index);
 
                 
                 // Marks the matching requested item on the order panel.

@@ -63,19 +63,19 @@ public class SweetCollectManager : MonoBehaviour
 	}
 	void customerEntry()
 	{
-		int id_=Random.Range(0,chars.Count);
-		print (id_);
+		int charIndex=Random.Range(0,chars.Count);
+		print (charIndex);
 		if(curChar!=null)
 		{
 			curChar.SetActive(false);
 		}
-		// The name is used, not id_, because removals shift later entries down. After removing
-		// index 1, the old index 2 sits at 1 but is still named "2".
-		tempVariable.sweetCharNo=int.Parse(chars[id_].name);
-		chars[id_].SetActive(true);
-		curChar=chars[id_];
+		// The name is used, not charIndex, because removals shift later entries down. After
+		// removing index 1, the old index 2 sits at 1 but is still named "2".
+		tempVariable.sweetCharNo=int.Parse(chars[charIndex].name);
+		chars[charIndex].SetActive(true);
+		curChar=chars[charIndex];
 		// Removing the character means it cannot be picked again.
-		chars.RemoveAt(id_);
+		chars.RemoveAt(charIndex);
 
 		customer.transform.position=charPos1.transform.position;
 		iTween.MoveTo(customer,charPos2.transform.position,2);
@@ -110,7 +110,6 @@ public class SweetCollectManager : MonoBehaviour
 			itemList.Add(i);
 		}
 
-		{
 		for(int i=0;i<itemAry.Length;i++)
 		{
 			rand=Random.Range(0,itemList.Count);
@@ -118,12 +117,11 @@ public class SweetCollectManager : MonoBehaviour
 			itemList.RemoveAt(rand);
 
 		}
-		}
 
 		for(int i=0;i<panelProps.Length;i++)
 		{
-			float w_=0;
-			float h_=0;
+			float wdt=0;
+			float hgt=0;
 
 			Sprite spr=itemSprs[itemAry[i]];
 			panelProps[i].GetComponent<Image>().sprite=spr;
@@ -134,9 +132,9 @@ public class SweetCollectManager : MonoBehaviour
 
 			// This turns sprite world size into UI size. A sprite of 2 x 1.5 units becomes 100 x
 			// 75. The drag copy uses 80 and the basket uses 100.
-			w_=spr.bounds.size.x*50;
-			h_=spr.bounds.size.y*50;
-			panelProps[i].GetComponent<RectTransform>().sizeDelta=new Vector2(w_,h_);
+			wdt=spr.bounds.size.x*50;
+			hgt=spr.bounds.size.y*50;
+			panelProps[i].GetComponent<RectTransform>().sizeDelta=new Vector2(wdt,hgt);
 			// checkoutSweet reads these sprites later.
 			tempVariable.sweetSp[i]=spr;
 		}
@@ -150,9 +148,9 @@ public class SweetCollectManager : MonoBehaviour
 		curItemID=n;
 		dragObj.GetComponent<Image>().sprite=itemSprs[n];
 		Sprite spr=dragObj.GetComponent<Image>().sprite;
-		float w_=spr.bounds.size.x*80;
-		float h_=spr.bounds.size.y*80;
-		dragObj.GetComponent<RectTransform>().sizeDelta=new Vector2(w_,h_);
+		float wdt=spr.bounds.size.x*80;
+		float hgt=spr.bounds.size.y*80;
+		dragObj.GetComponent<RectTransform>().sizeDelta=new Vector2(wdt,hgt);
 		dragObj.SetActive(true);
 		// A z of 100 sets the depth in front of the camera.
 		dragObj.transform.position=myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,100));
@@ -165,25 +163,25 @@ public class SweetCollectManager : MonoBehaviour
 		// panelProps.Length entries.
 		if(dragSuccessCount<panelProps.Length)
 		{
-			bool temp=false;
-			int index_=0;
+			bool correctItem=false;
+			int index=0;
 			// Ids come from a shuffle with no repeats, so at most one entry matches.
 			for(int i=0;i<curItemList.Count;i++)
 			{
 				if(curItemID==curItemList[i])
 				{
-					temp=true;
-					index_=i;
+					correctItem=true;
+					index=i;
 
 				}
 			}
 			print ("hit1");
 			// The distance is in world units between the basket and the drag copy.
-			if (dist < 30 && temp) 
+			if (dist < 30 && correctItem) 
 			{
 				print ("hit2");
 				basket.SetActive(true);
-				curItemList.RemoveAt(index_);
+				curItemList.RemoveAt(index);
 				for(int i=0;i<panelProps.Length;i++)
 				{
 					if(curItemID==panelProps[i].GetComponent<ItemManager>().myID)
@@ -193,9 +191,9 @@ public class SweetCollectManager : MonoBehaviour
 				}
 				basketProps[dragSuccessCount].GetComponent<Image>().sprite=itemSprs[curItemID];
 				Sprite spr=basketProps[dragSuccessCount].GetComponent<Image>().sprite;
-				float w_=spr.bounds.size.x*100;
-				float h_=spr.bounds.size.y*100;
-				basketProps[dragSuccessCount].GetComponent<RectTransform>().sizeDelta=new Vector2(w_,h_);
+				float wdt=spr.bounds.size.x*100;
+				float hgt=spr.bounds.size.y*100;
+				basketProps[dragSuccessCount].GetComponent<RectTransform>().sizeDelta=new Vector2(wdt,hgt);
 
 				basketProps[dragSuccessCount].SetActive(true);
 				dragSuccessCount++;

@@ -69,13 +69,13 @@ public class checkoutClean : MonoBehaviour
 	}
 	void checkLevelEnd()
 	{
-		int temp=0;
-		// endLevel runs on every call, whatever temp counts.
+		int bagged=0;
+		// endLevel runs on every call, whatever bagged counts.
 		for(int i=0;i<1;i++)
 		{
 			if(!tableItem[i].gameObject.activeSelf)
 			{
-				temp++;
+				bagged++;
 			}
 		}
 		{

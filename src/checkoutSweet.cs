@@ -28,10 +28,10 @@ public class checkoutSweet : MonoBehaviour
 			cake2[i].sprite=tempVariable.sweetSp[i];
 			// This uses the same 80 scale as the collection scene's drag copy. A sprite of 1 x
 			// 1.25 units becomes 80 x 100.
-			float a_=tempVariable.sweetSp[i].bounds.size.x*80;
-			float b_=tempVariable.sweetSp[i].bounds.size.y*80;
-			cake[i].GetComponent<RectTransform>().sizeDelta=new Vector2(a_,b_);
-			cake2[i].GetComponent<RectTransform>().sizeDelta=new Vector2(a_,b_);
+			float wdt=tempVariable.sweetSp[i].bounds.size.x*80;
+			float hgt=tempVariable.sweetSp[i].bounds.size.y*80;
+			cake[i].GetComponent<RectTransform>().sizeDelta=new Vector2(wdt,hgt);
+			cake2[i].GetComponent<RectTransform>().sizeDelta=new Vector2(wdt,hgt);
 		}
 		chars[tempVariable.sweetCharNo].SetActive(true);
 		// Index 2 holds the sweet price.

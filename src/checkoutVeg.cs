@@ -58,18 +58,18 @@ public class checkoutVeg : MonoBehaviour
 	}
 	void checkLevelEnd()
 	{
-		int temp=0;
+		int bagged=0;
 		for(int i=0;i<6;i++)
 		{
 			if(!tableItem[i].gameObject.activeSelf)
 			{
-				temp++;
+				bagged++;
 			}
 		}
-		print (temp);
+		print (bagged);
 		// Each successful drop hides one table item, so the level ends only when all six are in
 		// the bag.
-		if(temp==6)
+		if(bagged==6)
 		{
 			endLevel();
 		}
