@@ -331,13 +331,13 @@ public class DressupManager : MonoBehaviour
         GameObject temp = Instantiate(objs[itemMngr.myID], obj.transform.position, Quaternion.identity);
         temp.transform.SetParent(parentObj);
         temp.transform.localScale = new Vector3(1f,1f,1f);
-        Sprite dustSpr = temp.GetComponent<Image>().sprite;
-        float xx, yy;
+        Sprite sp = temp.GetComponent<Image>().sprite;
+        float wdt, hgt;
         // The scale here is 120 rather than 100. Example: a 2.56 unit wide sprite becomes 307.2
         // wide.
-        xx = dustSpr.bounds.size.x * 120f;
-        yy = dustSpr.bounds.size.y * 120f;
-        temp.GetComponent<RectTransform>().sizeDelta = new Vector2(xx, yy);
+        wdt = sp.bounds.size.x * 120f;
+        hgt = sp.bounds.size.y * 120f;
+        temp.GetComponent<RectTransform>().sizeDelta = new Vector2(wdt, hgt);
     }
 
     public void ShowCurrentP3Group(int n)
@@ -415,11 +415,8 @@ public class DressupManager : MonoBehaviour
 
     public void EndDrag(GameObject obj)
     {
-        float dist = 0f;
         itemMngr = obj.GetComponent<ItemManager>();
-        GameObject temp = null;
-        temp = modelParts[itemMngr.myGroup];
-        dist = Vector3.Distance(temp.transform.position, obj.transform.position);
+        float dist = Vector3.Distance(modelParts[itemMngr.myGroup].transform.position, obj.transform.position);
         CheckHit(dist);
         // The dragged item always returns to its start position. A hit only changes the model's
         // sprite.
@@ -489,15 +486,15 @@ public class DressupManager : MonoBehaviour
             }
             partcle.gameObject.transform.position = modelParts[itemMngr.myGroup].transform.position;
             partcle.Emit(30);
-            int ff = 0;
+            int usedGroups = 0;
             // Each group is marked 1 no matter how often it is used, so the sum counts distinct
             // groups. Example: with five groups, Done appears once all five have been used.
             finalCheckAry[itemMngr.myGroup] = 1;
             for(int x = 0; x < finalCheckAry.Length; x++)
             {
-                ff = ff + finalCheckAry[x];
+                usedGroups = usedGroups + finalCheckAry[x];
             }
-            if(ff >= finalCheckAry.Length)
+            if(usedGroups >= finalCheckAry.Length)
             {
                 print("Level Finished");
                 doneBtn.SetActive(true);

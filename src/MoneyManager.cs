@@ -18,7 +18,7 @@ public class MoneyManager : MonoBehaviour
 
     public ParticleSystem partcle;//Heart particle system
 
-    public Text[] barTxt;//Barter text
+    public Text[] barTxt;//Price text
 
     public Image[] cake;//cake image
     public Image[] sweet;//sweet image
@@ -129,8 +129,6 @@ public class MoneyManager : MonoBehaviour
     {
         float tempDist = 0.0f;
         itemMngr = obj.GetComponent<ItemManager>();
-                        
-        GameObject tempObj = null;
         // myGroup holds the denomination index, so each piece is only accepted at the slot for its
         // own value.
         tempDist = Vector3.Distance(moneyies[itemMngr.myGroup].transform.position, obj.transform.position);
@@ -219,7 +217,7 @@ public class MoneyManager : MonoBehaviour
 
     void CreateGameObject(int rsID, int sprID, Transform curTrans)
     {
-        GameObject tempObj = Instantiate(runtimeObj, curTrans.position, Quaternion.identity) as GameObject;
+        GameObject tempObj = Instantiate(runtimeObj, curTrans.position, Quaternion.identity);
         tempObj.GetComponent<Image>().sprite = moeneySprs[sprID];
         tempObj.GetComponent<ItemManager>().myID = rsID;
         tempObj.GetComponent<ItemManager>().myGroup = sprID;
